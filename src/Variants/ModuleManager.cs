@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Reflection;
 using TigerSwLoadUtils.Variants.Objects;
+using Module = TigerSwLoadUtils.Variants.Objects.Module;
 
 namespace TigerSwLoadUtils.Variants
 {
