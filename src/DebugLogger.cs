@@ -1,9 +1,8 @@
 /*
- * Keeps accepted log events in memory only, because its line-writing step is empty and nothing
- * reaches the console or a file. Log(ILogEvent) follows the same sequence as the other loggers: it
- * filters by LogLevel, sets the event's Source from the source type and calling method, stores the
- * event and raises Logged. This lets it take the place of an output logger wherever events should
- * be collected but not written.
+ * Writes each accepted log event as one line to the debug output (the trace listeners) and keeps
+ * the event in memory. Log(ILogEvent) follows the same sequence as the other loggers: it filters by
+ * LogLevel, sets the event's Source from the source type and calling method, writes the line,
+ * stores the event and raises Logged.
  */
 using System;
 using System.Collections.Generic;
@@ -20,7 +19,7 @@ namespace TigerSwLoadUtils
         namespace Loggers
         {
             /// <summary>
-            /// This Logger class keeps log events in memory without writing them anywhere
+            /// This Logger class writes log events to the debug output
             /// </summary>
             public class DebugLogger : ILogger
             {
@@ -60,11 +59,12 @@ namespace TigerSwLoadUtils
                 public string SourceType { get;private set;}
 
                 /// <summary>
-                /// Discards the log line; nothing is written.
+                /// Writes the log line to the debug output.
                 /// </summary>
                 /// <param name="line">The log line.</param>
                 private void Log(String line)
                 {
+                    Trace.WriteLine(line);
                 }
 
                 /// <summary>
@@ -85,8 +85,7 @@ namespace TigerSwLoadUtils
                     // event itself.
                     string callingMethod = new StackTrace().GetFrame(1).GetMethod().Name;
                     logEvent.Source = StringFactory.GetSourceString(SourceType.ToString(), callingMethod);
-                    // The full line is still built through ToString, and the private overload then
-                    // discards it.
+                    // The full line is built through ToString and written by the private overload.
                     Log(logEvent.ToString());
                     // Stored before Logged fires, so handlers already find the new event in
                     // LoggedEvents.
