@@ -1,0 +1,12 @@
+/*
+ * The type of a reporting Event.
+ */
+namespace TigerSwLoadUtils.Reporting
+{
+    public enum EventType
+    {
+        Info,
+        Warning,
+        Error
+    }
+}
