@@ -46,46 +46,12 @@ namespace TigerSwLoadUtils.Rules.Helpers
 
         private void ParseCharacterNumbers()
         {
-            string[] tmpCharNumbers;
-
-            if (Item.CharNo.Contains(","))
-            {
-                tmpCharNumbers = Item.CharNo.Split(',');
-            }
-            else
-            {
-                tmpCharNumbers = new string[] { Item.CharNo };
-            }
-
-            _charNumbers = new int[tmpCharNumbers.Length];
-
-            for (int i = 0; i < tmpCharNumbers.Length; i++)
-            {
-                int parsedCharNumber;
-
-                // Any part that is not an integer, such as the empty piece in "3,,4", stops
-                // construction with an exception.
-                if (int.TryParse(tmpCharNumbers[i], out parsedCharNumber))
-                {
-                    _charNumbers[i] = parsedCharNumber;
-                }
-                else
-                {
-                    throw new Exception(tmpCharNumbers[i] + " is not valid integer!");
-                }
-            }
+            _charNumbers = ItemUtils.GetCharacterNumbers(Item.CharNo);
         }
 
         private void ParseValues()
         {
-            if (Item.Value.Contains(","))
-            {
-                _values = Item.Value.Split(',');
-            }
-            else
-            {
-                _values = new string[] { Item.Value };
-            }
+            _values = ItemUtils.GetValues(Item.Value);
         }
 
         private void ParseCharNumberValuePairs()
