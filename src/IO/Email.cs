@@ -59,8 +59,11 @@ namespace TigerSwLoadUtils.IO
             string draftPath = Path.Combine(Path.GetTempPath(), "ErrorReport_" + Guid.NewGuid().ToString("N") + ".eml");
             File.WriteAllText(draftPath, message.ToString(), new UTF8Encoding(false));
 
-            ProcessStartInfo startInfo = new ProcessStartInfo(draftPath);
-            startInfo.UseShellExecute = true;
+            // Mono's shell execute does not open documents on Linux, so there the desktop's default
+            // handler, xdg-open, is called directly.
+            bool unix = Environment.OSVersion.Platform == PlatformID.Unix;
+            ProcessStartInfo startInfo = unix ? new ProcessStartInfo("xdg-open", "\"" + draftPath + "\"") : new ProcessStartInfo(draftPath);
+            startInfo.UseShellExecute = !unix;
             Process.Start(startInfo);
         }
     }
