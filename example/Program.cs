@@ -44,7 +44,7 @@ namespace Example
             Console.WriteLine(XMLUtils.ConvertToToXML(productInfo).OuterXml);
 
             ROOT root;
-            using (StreamReader reader = new StreamReader("RuleSet.xml"))
+            using (StreamReader reader = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RuleSet.xml")))
             {
                 root = (ROOT)new XmlSerializer(typeof(ROOT)).Deserialize(reader);
             }
