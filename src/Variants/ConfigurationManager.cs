@@ -73,7 +73,7 @@ namespace TigerSwLoadUtils.Variants
 
             // The cast of each key to string holds because the load stores BOM strings, so a table
             // assigned through the setter must also use string keys.
-            foreach (string k in _configurations.Keys)
+            foreach (string k in Configurations.Keys)
             {
                 tempList.Add((Configuration)_configurations[k]);
             }

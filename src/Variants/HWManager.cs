@@ -68,7 +68,7 @@ namespace TigerSwLoadUtils.Variants
 
             // Keys are cast to string, which holds because the load stores BOM strings; keys of
             // any other type would fail the cast.
-            foreach (string k in _HWs.Keys)
+            foreach (string k in HWs.Keys)
             {
                 tempList.Add((HW)_HWs[k]);
             }

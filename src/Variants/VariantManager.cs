@@ -67,7 +67,7 @@ namespace TigerSwLoadUtils.Variants
             List<Variant> tempList = new List<Variant>();
 
             // Keys are cast to string, which holds because the load stores BOM strings.
-            foreach (string k in m_variants.Keys)
+            foreach (string k in Variants.Keys)
             {
                 tempList.Add((Variant)m_variants[k]);
             }

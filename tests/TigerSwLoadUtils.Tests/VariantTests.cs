@@ -21,15 +21,20 @@ namespace TigerSwLoadUtils.Tests
         [Fact]
         public void EmbeddedListsLoadAndAreWrittenBack()
         {
+            VariantManager.Variants = null;
+            HWManager.HWs = null;
+            ConfigurationManager.Configurations = null;
+            XmlDocument variants = Serialized(VariantManager.SerializeToXML);
+            XmlDocument hws = Serialized(HWManager.SerializeToXML);
+            XmlDocument configurations = Serialized(ConfigurationManager.SerializeToXML);
+
             Assert.Equal("EU", ((Variant)VariantManager.Variants["SW0001"]).MarketingArea);
             Assert.Equal("TS100", ((HW)HWManager.HWs["HW0001"]).MaterialCodeReferences[0].MaterialCode);
             Assert.Equal(ConfigurationType.Special, ((Configuration)ConfigurationManager.Configurations["CFG0002"]).Type);
 
-            XmlDocument variants = Serialized(VariantManager.SerializeToXML);
             Assert.Equal("SW0001", variants.SelectSingleNode("/ArrayOfVariant/Variant[1]/@BOM").Value);
             Assert.Equal("SW0002", variants.SelectSingleNode("/ArrayOfVariant/Variant[2]/@BOM").Value);
-            Assert.Equal("HW0001", Serialized(HWManager.SerializeToXML).SelectSingleNode("/ArrayOfHW/HW/@BOM").Value);
-            XmlDocument configurations = Serialized(ConfigurationManager.SerializeToXML);
+            Assert.Equal("HW0001", hws.SelectSingleNode("/ArrayOfHW/HW/@BOM").Value);
             Assert.Equal(2, configurations.SelectNodes("/ArrayOfConfiguration/Configuration").Count);
             Assert.Equal("Special", configurations.SelectSingleNode("/ArrayOfConfiguration/Configuration[@BOM='CFG0002']/@Type").Value);
         }
