@@ -1,7 +1,7 @@
 /*
  * Splits an item's CharNo text into position numbers and its Value text into alternative values,
- * for ItemWrapper and the order code checks. For example, CharNo "3,4" gives [3,4] and Value
- * "AB,CD" gives ["AB","CD"].
+ * for ItemWrapper and the order code checks, and OrderCodeReference's Indexes and Characters the
+ * same way. For example, CharNo "3,4" gives [3,4] and Value "AB,CD" gives ["AB","CD"].
  */
 using System;
 

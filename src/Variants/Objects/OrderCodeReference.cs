@@ -23,38 +23,7 @@ namespace TigerSwLoadUtils.Variants.Objects
         [XmlIgnore]
         public int[] IndexesInArray
         {
-            get
-            {
-                string[] indexesStr;
-                if (Indexes.Contains(","))
-                {
-                    // Parse comma separated value
-                    indexesStr = Indexes.Split(new char[] { ',' });
-                }
-                else
-                {
-                    // Parse single value
-                    indexesStr = new string[] { Indexes };
-                }
-
-                // Get int values
-                int[] indexesInt = new int[indexesStr.Length];
-
-                for (int i = 0; i < indexesStr.Length; i++)
-                {
-                    int val;
-                    if (int.TryParse(indexesStr[i], out val))
-                    {
-                        indexesInt[i] = val;
-                    }
-                    else
-                    {
-                        throw new Exception(indexesStr[i] + " is not valid integer!");
-                    }
-                }
-
-                return indexesInt;
-            }
+            get { return TigerSwLoadUtils.Rules.Helpers.ItemUtils.GetCharacterNumbers(Indexes); }
         }
 
         [XmlAttribute("Characters")]
@@ -71,22 +40,7 @@ namespace TigerSwLoadUtils.Variants.Objects
         [XmlIgnore]
         public string[] CharactersInArray
         {
-            get
-            {
-                string[] charactersStr;
-                if (Characters.Contains(","))
-                {
-                    // Parse comma separated value
-                    charactersStr = Characters.Split(new char[] { ',' });
-                }
-                else
-                {
-                    // Parse single value
-                    charactersStr = new string[] { Characters };
-                }
-
-                return charactersStr;
-            }
+            get { return TigerSwLoadUtils.Rules.Helpers.ItemUtils.GetValues(Characters); }
         }
 
         /// <summary>
