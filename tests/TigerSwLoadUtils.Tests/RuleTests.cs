@@ -58,6 +58,29 @@ namespace TigerSwLoadUtils.Tests
         }
 
         [Fact]
+        public void CodeLongerOrShorterThanTheAllowedCharsIsInvalid()
+        {
+            Rule rule = ReadRule();
+
+            OrderCode longer = new OrderCode("TS100BD0000000000AX", rule);
+            Assert.False(longer.Valid);
+            Assert.Contains("Character X at position 19", longer.ValidationReport);
+
+            OrderCode shorter = new OrderCode("TS100BD00000", rule);
+            Assert.False(shorter.Valid);
+            Assert.Contains("Characters 00000 at position 8,9,10,11,12,13,14,15,16,17", shorter.ValidationReport);
+        }
+
+        [Fact]
+        public void SelecticaIDWithAnEmptyItemListIsAPlusCodeOfEveryCode()
+        {
+            Rule rule = ReadRule();
+            rule.ROOT.SelecticaIDs[1].Items = new Item[0];
+
+            Assert.Equal(new[] { "PC01", "PC02" }, new OrderCode("TS100BD0000000000A", new Rule(rule.ROOT)).PlusCodes);
+        }
+
+        [Fact]
         public void MaterialCodeDescriptionShowsTheVersionOnlyWhenSet()
         {
             MaterialCodeDescription description = new MaterialCodeDescription { ProductName = "Tester", MarketingArea = "EU" };

@@ -73,9 +73,11 @@ namespace TigerSwLoadUtils.Rules.Helpers
                         {
                             StringBuilder indexes = new StringBuilder();
 
+                            // Positions past the end of a shorter code are left out, so its
+                            // Characters match no alternative.
                             foreach (int index in parsedItem.ParsedValue.Keys)
                             {
-                                indexes.Append(this.Code[index - 1].ToString());
+                                if (index <= this.Code.Length) { indexes.Append(this.Code[index - 1].ToString()); }
                             }
 
                             orderCodeCharacter = new OrderCodeCharacter(item.CharNo, indexes.ToString());
@@ -86,7 +88,8 @@ namespace TigerSwLoadUtils.Rules.Helpers
                         orderCodeCharacter.AddAllowedCharacters(parsedItem);
                     }
 
-                    this.Characters.Add(orderCodeCharacter);
+                    // A position that no item lists gets an entry with no alternatives, which fails.
+                    this.Characters.Add(orderCodeCharacter ?? new OrderCodeCharacter((i + 1).ToString(), this.Code[i].ToString()));
                 }
             }
         }
@@ -333,15 +336,14 @@ namespace TigerSwLoadUtils.Rules.Helpers
                 if (!(bool)row[this.Rule.NoItemsColumnName])
                 {
                     // The last two columns are Value and NoItems, so the loop covers only the
-                    // position columns. Code must have at least that many characters.
+                    // position columns. A filled cell past the end of the code drops the row.
                     for (var column = 0; column < this.Rule.RuleTable.Columns.Count - 2; column++)
                     {
                         // Unset cells hold DBNull, whose text is empty, so they are skipped.
                         if (row[column] != null && !string.IsNullOrEmpty(row[column].ToString()))
                         {
                             string rowValue = row[column].ToString();
-                            var charAtCode = this.Code[column];
-                            var codeValue = charAtCode.ToString();
+                            var codeValue = column < this.Code.Length ? this.Code[column].ToString() : null;
 
                             if (rowValue != codeValue)
                             {

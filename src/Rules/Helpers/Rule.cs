@@ -39,11 +39,11 @@ namespace TigerSwLoadUtils.Rules.Helpers
 
             tmpDataTable.Columns.Add(this.NoItemsColumnName, typeof(bool));
 
-            // An ID without items gets a single row with NoItems set to true and all position
-            // cells empty.
+            // An ID without items, or with an empty item list, gets a single row with NoItems set
+            // to true and all position cells empty.
             foreach (SelecticaID selecticaID in this.ROOT.SelecticaIDs)
             {
-                if (selecticaID.Items != null)
+                if (selecticaID.Items != null && selecticaID.Items.Length > 0)
                 {
                     List<CharNumberValuePairs[]> pairsList = new List<CharNumberValuePairs[]>();
 
