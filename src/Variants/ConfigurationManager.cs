@@ -53,6 +53,8 @@ namespace TigerSwLoadUtils.Variants
             }
             catch (Exception ex)
             {
+                // A partly filled table is dropped, so the next read loads again.
+                _configurations = null;
                 throw new Exception("Failed to deserialize configurations from XML.", ex);
             }
             finally

@@ -86,11 +86,10 @@ namespace TigerSwLoadUtils.Variants
 
                 foreach (ProductSeriesConfigurations c in ProductSeriesConfigurations)
                 {
-                    // Every entry this loop reaches must carry integer ConfigurationMin and
-                    // ConfigurationMax strings; otherwise int.Parse throws and the search stops
-                    // there.
-                    int configurationMin = int.Parse(c.ConfigurationMin);
-                    int configurationMax = int.Parse(c.ConfigurationMax);
+                    // An entry without integer ConfigurationMin and ConfigurationMax, such as an
+                    // exact-code entry, is no range and is passed over.
+                    int configurationMin, configurationMax;
+                    if (!int.TryParse(c.ConfigurationMin, out configurationMin) || !int.TryParse(c.ConfigurationMax, out configurationMax)) { continue; }
 
                     // Both bounds are inclusive, so 100 and 199 each match the range 100 to 199.
                     if (configurationInt >= configurationMin &&

@@ -48,6 +48,8 @@ namespace TigerSwLoadUtils.Variants
             }
             catch (Exception ex)
             {
+                // A partly filled table is dropped, so the next read loads again.
+                m_productSeriesSlotsHashtable = null;
                 throw new Exception("Failed to deserialize ProductSeriesSlots from XML.", ex);
             }
             finally

@@ -47,6 +47,8 @@ namespace TigerSwLoadUtils.Variants
             }
             catch (Exception ex)
             {
+                // A partly filled table is dropped, so the next read loads again.
+                m_variants = null;
                 throw new Exception("Failed to deserialize variants from XML.", ex);
             }
             finally

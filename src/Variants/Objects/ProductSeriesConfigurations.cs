@@ -26,7 +26,7 @@ namespace TigerSwLoadUtils.Variants.Objects
         }
 
         /// <summary>
-        /// Kept as text, and the manager parses it with int.Parse only when no exact code matched.
+        /// Kept as text, and the manager parses it as an integer only when no exact code matched.
         /// </summary>
         [XmlAttribute("ConfigurationMin")]
         public String ConfigurationMin
