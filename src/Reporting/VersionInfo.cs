@@ -18,7 +18,7 @@ namespace TigerSwLoadUtils.Reporting
             if (assemblyVersion != null)
             {
                 this.AssemblyVersion = assemblyVersion;
-                this.AssemblyVersionStringPresentation = assemblyVersion.ToString(4);
+                this.AssemblyVersionStringPresentation = assemblyVersion.ToString();
             }
             else
             {
