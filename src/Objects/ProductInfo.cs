@@ -163,15 +163,15 @@ namespace TigerSwLoadUtils.Objects
 
             try
             {
-                foreach (Module var in this.Right2DData.Modules)
+                foreach (Module requiredModule in this.Right2DData.Modules)
                 {
                     // The first match wins: when two free modules share a BOM, the earlier one in
                     // the list is taken whatever its connection.
-                    if (var.BOMWithoutRevision.Equals(module2DData.BOMWithoutRevision) && var.Module2DData == null)
+                    if (requiredModule.BOMWithoutRevision.Equals(module2DData.BOMWithoutRevision) && requiredModule.Module2DData == null)
                     {
-                        module = var;
+                        module = requiredModule;
 
-                        if (var.CompareTo(module2DData) <= 0)
+                        if (requiredModule.CompareTo(module2DData) <= 0)
                             return true;
                         else
                             return false;
@@ -198,15 +198,15 @@ namespace TigerSwLoadUtils.Objects
 
             try
             {
-                foreach (Module var in this.Right2DData.Modules)
+                foreach (Module requiredModule in this.Right2DData.Modules)
                 {
-                    if (var.BOMWithoutRevision.Equals(module2DData.BOMWithoutRevision) &&
-                        var.Connection.Equals(connection) &&
-                        var.Module2DData == null)
+                    if (requiredModule.BOMWithoutRevision.Equals(module2DData.BOMWithoutRevision) &&
+                        requiredModule.Connection.Equals(connection) &&
+                        requiredModule.Module2DData == null)
                     {
-                        module = var;
+                        module = requiredModule;
 
-                        if (var.CompareTo(module2DData) <= 0)
+                        if (requiredModule.CompareTo(module2DData) <= 0)
                             return true;
                         else
                             return false;
@@ -232,11 +232,11 @@ namespace TigerSwLoadUtils.Objects
         {
             List<string> connections = new List<string>();
 
-            foreach (Module var in this.Right2DData.Modules)
+            foreach (Module requiredModule in this.Right2DData.Modules)
             {
-                if (var.BOMWithoutRevision.Equals(module2DData.BOMWithoutRevision) && var.Module2DData == null)
+                if (requiredModule.BOMWithoutRevision.Equals(module2DData.BOMWithoutRevision) && requiredModule.Module2DData == null)
                 {
-                    connections.Add(var.Connection);
+                    connections.Add(requiredModule.Connection);
                 }
             }
 
