@@ -35,15 +35,15 @@ namespace TigerSwLoadUtils.Variants
             {
                 reader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("TigerSwLoadUtils.Variants.Definitions.HWList.xml"));
                 XmlSerializer deSerializer = new XmlSerializer(typeof(List<HW>));
-                List<HW> HWs = (List<HW>)deSerializer.Deserialize(reader);
+                List<HW> hws = (List<HW>)deSerializer.Deserialize(reader);
 
                 _HWs = new Hashtable();
 
-                foreach (HW HW in HWs)
+                foreach (HW hw in hws)
                 {
                     // A repeated or null BOM makes Hashtable.Add throw, which fails the whole
                     // load.
-                    _HWs.Add(HW.BOM, HW);
+                    _HWs.Add(hw.BOM, hw);
                 }
             }
             catch (Exception ex)
