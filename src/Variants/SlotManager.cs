@@ -65,22 +65,22 @@ namespace TigerSwLoadUtils.Variants
             // Go through slots in order
             // as slot index may be valid for
             // many different slot definitions.
-            foreach (Slot m in Slots)
+            foreach (Slot slot in Slots)
             {
                 if (!string.IsNullOrEmpty(index))
                 {
                     // Check probable match
-                    if ((m.Index == index) && (m.Connection == connection))
+                    if ((slot.Index == index) && (slot.Connection == connection))
                     {
-                        return m;
+                        return slot;
                     }
                 }
                 else
                 {
                     // Check probable match
-                    if (m.Connection == connection)
+                    if (slot.Connection == connection)
                     {
-                        return m;
+                        return slot;
                     }
                 }
             }
@@ -97,11 +97,11 @@ namespace TigerSwLoadUtils.Variants
             // Go through slots in order
             // as slot index may be valid for
             // many different slot definitions.
-            foreach (Slot m in Slots)
+            foreach (Slot slot in Slots)
             {
-                if ((m.Slots == slots) && (m.Connection == connection))
+                if ((slot.Slots == slots) && (slot.Connection == connection))
                 {
-                    return m;
+                    return slot;
                 }
             }
 
