@@ -71,16 +71,16 @@ namespace TigerSwLoadUtils.Rules.Helpers
                         // "CD".
                         if (orderCodeCharacter == null)
                         {
-                            StringBuilder indexes = new StringBuilder();
+                            StringBuilder characters = new StringBuilder();
 
                             // Positions past the end of a shorter code are left out, so its
                             // Characters match no alternative.
                             foreach (int index in parsedItem.ParsedValue.Keys)
                             {
-                                if (index <= this.Code.Length) { indexes.Append(this.Code[index - 1].ToString()); }
+                                if (index <= this.Code.Length) { characters.Append(this.Code[index - 1].ToString()); }
                             }
 
-                            orderCodeCharacter = new OrderCodeCharacter(item.CharNo, indexes.ToString());
+                            orderCodeCharacter = new OrderCodeCharacter(item.CharNo, characters.ToString());
                         }
 
                         // Each item is added as an alternative, and the entry passes as soon as
