@@ -19,9 +19,9 @@ namespace TigerSwLoadUtils.Rules.Helpers
         /// </summary>
         private const int NUMBER_OF_CHARS = 18;
 
-        public Rule(ROOT ROOT)
+        public Rule(ROOT root)
         {
-            this.ROOT = ROOT;
+            this.ROOT = root;
 
             BuildDataTable();
         }
