@@ -393,8 +393,8 @@ namespace TigerSwLoadUtils.Objects
         {
             get
             {
-                if (this.Module2DData != null && !string.IsNullOrEmpty(this.Module2DData.SecondPieceFromTheRawData))
-                    return this.Module2DData.SecondPieceFromTheRawData;
+                if (this.Module2DData != null && !string.IsNullOrEmpty(this.Module2DData.SerialNumber))
+                    return this.Module2DData.SerialNumber;
                 else
                     return "Second piece of the raw data not available.";
             }
@@ -405,8 +405,8 @@ namespace TigerSwLoadUtils.Objects
         {
             get
             {
-                if (this.Module2DData != null && !string.IsNullOrEmpty(this.Module2DData.ThirdPieceFromTheRawData))
-                    return this.Module2DData.ThirdPieceFromTheRawData;
+                if (this.Module2DData != null && !string.IsNullOrEmpty(this.Module2DData.ID))
+                    return this.Module2DData.ID;
                 else
                     return "Third piece of the raw data not available.";
             }

@@ -25,8 +25,6 @@ namespace TigerSwLoadUtils.Objects.Barcode
 
             this.BOMWithoutRevision = tidbits[0].Substring(0, tidbits[0].Length - 1);
             this.Revision = tidbits[0][tidbits[0].Length - 1];
-            this.SecondPieceFromTheRawData = tidbits[1];
-            this.ThirdPieceFromTheRawData = tidbits[2];
             this.SerialNumber = tidbits[1];
             this.ID = tidbits[2];
         }
@@ -42,10 +40,6 @@ namespace TigerSwLoadUtils.Objects.Barcode
         public string SerialNumber { get; set; }
 
         public string ID { get; set; }
-
-        public string SecondPieceFromTheRawData { get; set; }
-
-        public string ThirdPieceFromTheRawData { get; set; }
 
         #endregion
     }
